@@ -86,7 +86,7 @@ public class LandingPage : MonoBehaviour {
     {
         if(status == ResponseStatus.Success) {
             Debug.Log("OnRegisterMobilePlayer: success");
-            Player player = data.As<Player>();
+            EbFightAPI.Player player = data.As<EbFightAPI.Player>();
 
             Framework.Instance.InstanceComponent<ServerAPI>().SavePlayer(player);
 
@@ -132,7 +132,7 @@ public class LandingPage : MonoBehaviour {
          }
          else
         {
-            Player player = data.As<Player>();
+            EbFightAPI.Player player = data.As<EbFightAPI.Player>();
             long white_coins = Framework.Instance.InstanceComponent<PlayerData>().GetInt("white_coins");
             if(white_coins < player.WhiteCoins)
             {
@@ -164,7 +164,7 @@ public class LandingPage : MonoBehaviour {
     {
         if (status == ResponseStatus.Success)
         {          
-            Player player = data.As<Player>();
+            EbFightAPI.Player player = data.As<EbFightAPI.Player>();
             Framework.Instance.InstanceComponent<ServerAPI>().SavePlayer(player);
             long wkmcoins = player.WhiteCoins;
             Framework.Instance.InstanceComponent<PlayerData>().SetValue("white_coins", wkmcoins);

@@ -1,0 +1,1 @@
+public enum MoveOnShotType { free, slow, move }
