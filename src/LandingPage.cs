@@ -120,7 +120,7 @@ public class LandingPage : MonoBehaviour {
 	private void OnAuthenticate(ResponseStatus status, JSONResult data)
 	{
         ServerAPI server_api = Framework.Instance.InstanceComponent<ServerAPI>();
-         if (status == ResponseStatus.Success)
+         if (status == ResponseStatus.Error)
             {
                 server_api.ClosePopUpWindow();
 				Application.LoadLevel("MainMenu");

@@ -42,15 +42,16 @@ public class LandingPageTests : SceneTest
     [Theory]
     [InlineData(true, true)]
     [InlineData(false, false)]
-    public void KnownUserGoesToMainMenuAuthenticatedWhenOnline(bool online, bool authenticated)
+    public void KnownUserRefusedOrOfflineGoesToMainMenuWithoutSync(bool online, bool refused)
     {
-        AddAccount("7", "TestUser2", 0);
+        AddAccount("7", "mobile", 50);
         ServerAPI.online_ = online;
         Data.SetValue("user_id", "7");
         Scene();
         RunUntilLevel();
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.Equal(authenticated, Host.Log.Contains("Server popup closed"));
+        Assert.Equal(refused, Host.Log.Contains("Server popup closed"));
+        Assert.Equal(0, Data.GetInt("white_coins"));
     }
 
     [Fact]
@@ -98,9 +99,9 @@ public class LandingPageTests : SceneTest
     [Theory]
     [InlineData(80, 80)]
     [InlineData(10, 50)]
-    public void FailedAuthenticationKeepsTheLargerCoinCountAndSyncsIt(long local_coins, long kept_coins)
+    public void AuthenticationKeepsTheLargerCoinCountAndSyncsIt(long local_coins, long kept_coins)
     {
-        Account account = AddAccount("7", "mobile", 50);
+        Account account = AddAccount("7", "TestUser2", 50);
         Data.SetValue("user_id", "7");
         Data.SetValue("white_coins", local_coins);
         Scene();
@@ -113,9 +114,9 @@ public class LandingPageTests : SceneTest
     [Fact]
     public void KongregateParamsAuthenticateThePlayer()
     {
-        AddAccount("9", "kong-token", 0);
+        AddAccount("9", "kong-token", 40);
         Scene().GetKongragateParams("9", "user9", "kong-token");
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.Contains("Server popup closed", Host.Log);
+        Assert.Equal(40, Data.GetInt("white_coins"));
     }
 }

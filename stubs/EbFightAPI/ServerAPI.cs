@@ -40,18 +40,13 @@ namespace EbFightAPI
             callback(ResponseStatus.Success, Json(account.player_));
         }
 
-        // A wrong token answers an error that carries the account's player.
         public void AuthenticatePlayer(string user_id, string token, Action<ResponseStatus, JSONResult> callback)
         {
             Account account;
             if (Offline(callback)) return;
-            if (!accounts_.TryGetValue(user_id, out account))
+            if (!accounts_.TryGetValue(user_id, out account) || account.token_ != token)
             {
-                callback(ResponseStatus.Error, new JSONResult(null, "Unknown player"));
-            }
-            else if (account.token_ != token)
-            {
-                callback(ResponseStatus.Error, new JSONResult(JsonSerializer.Serialize(account.player_), "Wrong token"));
+                callback(ResponseStatus.Error, new JSONResult(null, "Unknown player or wrong token"));
             }
             else
             {
