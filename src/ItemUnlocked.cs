@@ -21,52 +21,52 @@ public class ItemUnlocked : MonoBehaviour {
 	public void Init(JSONNode data){
 	
 		string icon_sprite_name = string.Empty;
-		if(data["key"].ToString() == "aaatatata")
+		if(data["key"].Value == "aaatatata")
 		{
 			icon_sprite_name = "IconPP02_Aaatatata";
-		}else if(data["key"].ToString() == "great_ball_of_fire")
+		}else if(data["key"].Value == "great_ball_of_fire")
 		{
 			icon_sprite_name = "IconPP03_GreatBallOfFire";
-		}else if(data["key"].ToString() == "double_bubble")
+		}else if(data["key"].Value == "double_bubble")
 		{
 			icon_sprite_name = "IconUtiDD01_DoubleBubble";
-		}else if(data["key"].ToString() == "double_Magnet")
+		}else if(data["key"].Value == "double_Magnet")
 		{
 			icon_sprite_name = "IconUtiDD02_DoubleMagnet";
-		}else if(data["key"].ToString() == "life_boost")
+		}else if(data["key"].Value == "life_boost")
 		{
 			icon_sprite_name = "IconUtiDD03_LifeBoost";
-		}else if(data["key"].ToString() == "att_boost")
+		}else if(data["key"].Value == "att_boost")
 		{
 			icon_sprite_name = "IconUtiDD04_AttBoost";
-		}else if(data["key"].ToString() == "ammo_boost")
+		}else if(data["key"].Value == "ammo_boost")
 		{
 			icon_sprite_name = "IconUtiDD05_AmmoBoost";
-		}else if(data["key"].ToString() == "boss_weapons_bouncing")
+		}else if(data["key"].Value == "boss_weapons_bouncing")
 		{
 			icon_sprite_name = "IconWeap01_Bouncing";
-		}else if(data["key"].ToString() == "boss_weapons_tap")
+		}else if(data["key"].Value == "boss_weapons_tap")
 		{
 			icon_sprite_name = "IconWeap02_Tap";		
-		}else if(data["key"].ToString() == "boss_weapons_avoid")
+		}else if(data["key"].Value == "boss_weapons_avoid")
 		{
 			icon_sprite_name = "IconWeap03_Avoid";		
-		}else if(data["key"].ToString() == "boss_weapons_fast")
+		}else if(data["key"].Value == "boss_weapons_fast")
 		{
 			icon_sprite_name = "IconWeap04_FastTap";		
-		}else if(data["key"].ToString() == "boss_weapons_rocket")
+		}else if(data["key"].Value == "boss_weapons_rocket")
 		{
 			icon_sprite_name = "IconWeap06_Rocket";		
-		}else if(data["key"].ToString() == "boss_weapons_chasing")
+		}else if(data["key"].Value == "boss_weapons_chasing")
 		{
 			icon_sprite_name = "IconWeap07_Chasing";		
-		}else if(data["key"].ToString() == "boss_weapons_laser")
+		}else if(data["key"].Value == "boss_weapons_laser")
 		{
 			icon_sprite_name = "IconWeap05_laser";		
-		}else if(data["key"].ToString() == "boss_weapons_fast_rocket")
+		}else if(data["key"].Value == "boss_weapons_fast_rocket")
 		{
 			icon_sprite_name = "IconWeap08_FastRocket";		
-		}else if(data["key"].ToString() == "boss_weapons_sin")
+		}else if(data["key"].Value == "boss_weapons_sin")
 		{
 			icon_sprite_name = "IconWeap09_Sin";
 		}
@@ -83,10 +83,10 @@ public class ItemUnlocked : MonoBehaviour {
 		}
 		
 		icon_sprite_.GetComponent<tk2dSprite>().spriteId = icon_sprite_.GetComponent<tk2dSprite>().GetSpriteIdByName(icon_sprite_name);
-		title_text_mesh_.GetComponent<tk2dTextMesh>().text = data["name"].ToString();
+		title_text_mesh_.GetComponent<tk2dTextMesh>().text = data["name"].Value;
 		title_text_mesh_.GetComponent<tk2dTextMesh>().Commit();
 		
-		description_text_mesh_.GetComponent<tk2dTextMesh>().text = data["description"].ToString();
+		description_text_mesh_.GetComponent<tk2dTextMesh>().text = data["description"].Value;
 		description_text_mesh_.GetComponent<tk2dTextMesh>().Commit();
 		
 		gameObject.SetActive(true);

@@ -154,7 +154,7 @@ public class LevelUp : MonoBehaviour {
 			{
 				if(store_info_[i]["unlocked_at_player_level"].AsInt == new_level && !store_info_[i].ToString().Contains("boss"))
 				{
-					if(store_info_[i]["category"].ToString() == "utility" || store_info_[i]["category"].ToString() == "power_punch")
+					if(store_info_[i]["category"].Value == "utility" || store_info_[i]["category"].Value == "power_punch")
 					{
 						unlocked_items_data_.Add(store_info_[i]);
 					}
@@ -309,7 +309,7 @@ public class LevelUp : MonoBehaviour {
 		
 		for(int i = 0; i<store_info_.Count; i++)
 		{
-			if(store_info_[i]["weapon_key"].ToString() == key)
+			if(store_info_[i]["weapon_key"].Value == key)
 			{
 				weapon_to_return = store_info_[i];
 			}

@@ -72,17 +72,12 @@ namespace SimpleJSON
             }
         }
 
-        // A string's own text, a number's text, an object's or array's JSON, "" when missing.
+        // The node's JSON (a string in quotes), "" when missing; Value gives a string's own text.
         public override string ToString()
         {
-            if (fields_ != null) return "{" + string.Join(",", fields_.Select(field => Quote(field.Key) + ":" + field.Value.ToJSON())) + "}";
-            if (items_ != null) return "[" + string.Join(",", items_.Select(item => item.ToJSON())) + "]";
-            return Value;
-        }
-
-        private string ToJSON()
-        {
-            return is_string_ ? Quote(value_) : ToString();
+            if (fields_ != null) return "{" + string.Join(",", fields_.Select(field => Quote(field.Key) + ":" + field.Value)) + "}";
+            if (items_ != null) return "[" + string.Join(",", items_) + "]";
+            return is_string_ ? Quote(value_) : Value;
         }
 
         private static string Quote(string text)
