@@ -226,8 +226,8 @@ public class PlayerMoveController : MonoBehaviour {
 				player_script_.transform.position.z);
 		}
 
-		int pos_x = (int) player_script_.transform.position.x;
-		int pos_y = (int) player_script_.transform.position.y;
+		int pos_x = Mathf.RoundToInt(player_script_.transform.position.x);
+		int pos_y = Mathf.RoundToInt(player_script_.transform.position.y);
 
 		player_script_.transform.position = new Vector3(pos_x, pos_y, player_script_.transform.position.z);
 	}

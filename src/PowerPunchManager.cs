@@ -161,7 +161,7 @@ public class PowerPunchManager : MonoBehaviour {
   }
 
   public bool IsHugePunchActive()  {
-    if ( current_power_punch_ != null && player_data_.GetString("power_punch_equipped") != "huge_punch" )  {
+    if ( current_power_punch_ != null && player_data_.GetString("power_punch_equipped") == "huge_punch" )  {
       return current_power_punch_.active();
     } 
     return false;

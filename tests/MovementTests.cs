@@ -55,7 +55,7 @@ public class MovementTests : SceneTest
         Assert.Equal(new Vector2(46, 100), (Vector2)PlayerPosition);
         Host.Pointer(new Vector3(10, 0, 0), true);
         Run(1);
-        Assert.Equal(50, PlayerPosition.x);
+        Assert.Equal(51, PlayerPosition.x);
         Host.Pointer(new Vector3(50, 0, 0), true);
         Run(10);
         Assert.Equal(200, PlayerPosition.x);
@@ -115,6 +115,6 @@ public class MovementTests : SceneTest
         Assert.Equal(34, PlayerPosition.x);
         Host.Pointer(new Vector3(), false);
         Run(1);
-        Assert.Equal(56, PlayerPosition.x);
+        Assert.Equal(57, PlayerPosition.x);
     }
 }

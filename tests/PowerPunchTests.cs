@@ -89,12 +89,14 @@ public class PowerPunchTests : SceneTest
     [Fact]
     public void HugePunchDespawnsTheEnemiesInReachAndCountsTheCombo()
     {
+        Data.SetValue("power_punch_equipped", "huge_punch");
         PowerPunchManager manager = Scene(Game.GameMode.kModeDDVsBoss, 5);
         GameObject.Find("Player").GetComponent<ZOrderObject>().UpdateBaseline(0);
         ((GameObject)Resources.Load("PowerPunches/PowerPunchCollider")).GetComponent<PowerPunchCollider>().explosion_ = Host.Prefab("Explosion");
         manager.SpawnPowerPunch(PowerPunchType.huge_punch);
         manager.DoPowerPunch();
         Run(1);
+        Assert.True(manager.IsHugePunchActive());
         GameObject collider = GameObject.Find("PowerPunchCollider(Clone)");
         GameObject[] enemies = new GameObject[4];
         string[] names = { "Enemy", "Enemy", "Enemy", "MoleEnemy" };

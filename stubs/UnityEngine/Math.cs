@@ -72,6 +72,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
     }
