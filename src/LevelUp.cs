@@ -80,9 +80,9 @@ public class LevelUp : MonoBehaviour {
 			{
 				float current_xp = Mathf.Ceil(((time_counter_ - time_delay_) * (xp_to_next_ - xp_))/60);
 
-				if((float)current_xp/(float)xp_to_next_ <= (float)xp_/(float)xp_to_next_)
+				if(current_xp/xp_to_next_ <= xp_/xp_to_next_)
 				{ 			
-					sliced_sprite_.GetComponent<tk2dSlicedSprite>().dimensions = new Vector2(((float)current_xp/(float)xp_to_next_)*192, 10);
+					sliced_sprite_.GetComponent<tk2dSlicedSprite>().dimensions = new Vector2((current_xp/xp_to_next_)*192, 10);
 				}
 				else
 				{
@@ -101,7 +101,6 @@ public class LevelUp : MonoBehaviour {
 	
 		boss_data_ = data.As<EbFightAPI.Boss>();
 		GameObject loading_page = (GameObject) Instantiate(loading_page_prefab_, new Vector3(0, 0, 1), Quaternion.identity);
-		float current_xp_xp_min = store_info_["boss_level_upgrade"]["upgrades"][(int)boss_data_.Level]["xp_min"].AsInt - 1;
 		Init(false, (int)boss_data_.Level, (int)boss_data_.Xp);			
 		Destroy(loading_page);
 		SendAnalitycs((int)boss_data_.Level, true);
@@ -367,7 +366,6 @@ public class LevelUp : MonoBehaviour {
         Framework.Instance.InstanceComponent<Analitycs>().AddEvent(KeenIOEventType.player_level_up);
         Framework.Instance.InstanceComponent<Analitycs>().AddNewKey(KeenIOEventType.player_level_up, "new_level", level);
         Framework.Instance.InstanceComponent<Analitycs>().AddNewKey(KeenIOEventType.player_level_up, "is_boss", is_boss);
-		Analitycs analitycs = Framework.Instance.InstanceComponent<Analitycs>();
-        analitycs.SendEvent(KeenIOEventType.player_level_up);
+        Framework.Instance.InstanceComponent<Analitycs>().SendEvent(KeenIOEventType.player_level_up);
     }
 }

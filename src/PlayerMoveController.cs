@@ -124,7 +124,6 @@ public class PlayerMoveController : MonoBehaviour {
 				direction_movement.y = 0f;
 			}		
 
-			direction_movement = new Vector2 (direction_movement.x, direction_movement.y);
 			past_direction_ = direction_movement;
 
 		} else {
@@ -190,7 +189,7 @@ public class PlayerMoveController : MonoBehaviour {
 
 	private void MoveAnimation (Vector2 translation)
 	{
-        player_script_.transform.Translate((Vector3)translation);
+        player_script_.transform.Translate(translation);
 	}
 
 	private void ClampPosition()

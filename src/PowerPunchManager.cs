@@ -140,8 +140,7 @@ public class PowerPunchManager : MonoBehaviour {
   }
 
   public GameObject InstantiatePrefab(GameObject obj)  {
-    GameObject ret = GameObject.Instantiate(obj) as GameObject;
-    return ret;
+    return GameObject.Instantiate(obj) as GameObject;
   }
 
   private void PowerPunchCallback()  {
