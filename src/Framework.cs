@@ -35,7 +35,7 @@ public class Framework : MonoBehaviour {
 		return InstanceComponent<SceneManager>();
 	}
 
-	public ResourcesManager resouces_manager(){
+	public ResourcesManager resources_manager(){
 		return InstanceComponent<ResourcesManager>();
 	}
 }

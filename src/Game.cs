@@ -11,7 +11,7 @@ public class Game : MonoBehaviour {
 		return game_mode_;
 	}
 
-	public int GetMultiplayerAmmmo(){
+	public int GetMultiplayerAmmo(){
 		return multiplayer_ammo_;
 	}
 

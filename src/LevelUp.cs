@@ -51,8 +51,8 @@ public class LevelUp : MonoBehaviour {
 	void Start () {
 		
 		player_data_ = Framework.Instance.InstanceComponent<PlayerData>();
-		dd_info_ = JSON.Parse(Framework.Instance.resouces_manager().GetStringResource("Config/DDInfo"));
-		store_info_ = JSON.Parse(Framework.Instance.resouces_manager().GetStringResource("Config/StoreInfo"));
+		dd_info_ = JSON.Parse(Framework.Instance.resources_manager().GetStringResource("Config/DDInfo"));
+		store_info_ = JSON.Parse(Framework.Instance.resources_manager().GetStringResource("Config/StoreInfo"));
 		
 		store_ = Framework.Instance.InstanceComponent<Store>();
 		

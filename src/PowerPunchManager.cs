@@ -52,7 +52,7 @@ public class PowerPunchManager : MonoBehaviour {
         amount = player_data_.GetInt("dd_ammo");
       }
       else {
-        amount = game_.GetMultiplayerAmmmo();
+        amount = game_.GetMultiplayerAmmo();
       }
 
       if ( !player_data_.GetBool("tutorial_in_game_done") )  {

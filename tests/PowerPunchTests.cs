@@ -30,7 +30,7 @@ public class PowerPunchTests : SceneTest
     {
         PowerPunchManager manager = Scene(mode, 5);
         Assert.True(manager.SpawnPowerPunch(PowerPunchType.great_ball_of_fire));
-        Assert.Equal(multiplayer_ammo, GameObject.Find("Game").GetComponent<Game>().GetMultiplayerAmmmo());
+        Assert.Equal(multiplayer_ammo, GameObject.Find("Game").GetComponent<Game>().GetMultiplayerAmmo());
         Assert.Equal(dd_ammo, Data.GetInt("dd_ammo"));
         Assert.Equal("MainCharacter_great_ball_of_fire_intro", Clip);
         Assert.False(manager.SpawnPowerPunch(PowerPunchType.aaatatata));
